@@ -176,7 +176,7 @@ public class UIGameSkin : BaseUIPage {
     /// </summary>
     public void Gold(GameObject obj, int GoldNum) {
         Singleton<SoundManager>.Instance.PlayMusic(SoundManager.Game_GetGold);
-        TimeReckon time = Singletion<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
+        TimeReckon time = Singleton<TimeReckonManager>.Instance.CreateTimeReckon(gameobject);
         time.StartTimerForPreMoment(5, 0.05f, delegate () {
             GameObject GAObj = GameObjectPool.Get("Prefabs/Gold", obj);
             GAObj.transform.localScale = Vector3.one;

@@ -1,0 +1,7 @@
+public enum ObjectEnum { GoCtrl }
+
+public enum UIPageType { Normal, BackGround }
+
+public enum UIPageMode { NeedBack, NoHideBackGround }
+
+public enum UIPageCollider { None }

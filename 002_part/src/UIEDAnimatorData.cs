@@ -1,0 +1,3 @@
+public class UIEDAnimatorData {
+    public enum AniType { Enable, Disable }
+}
