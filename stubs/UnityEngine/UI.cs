@@ -90,7 +90,7 @@ namespace DG.Tweening {
         internal override bool Step(float seconds) {
             for (; tweens.Count > 0; seconds = 0) {
                 if (tweens[0].Step(seconds)) return true;
-                if (killed = tweens[0].killed) return false;
+                if (tweens[0].killed) return false;
                 tweens.RemoveAt(0);
             }
             onComplete?.Invoke();
