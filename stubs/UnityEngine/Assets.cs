@@ -59,7 +59,7 @@ namespace UnityEngine {
     public static class PlayerPrefs {
         static Dictionary<string, string> data;
 
-        static string file => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+        static readonly string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
         static Dictionary<string, string> Data => data ??= File.Exists(file)
             ? File.ReadAllLines(file).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1])
