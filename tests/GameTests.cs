@@ -261,4 +261,32 @@ public class GameTests : IDisposable {
         page.Play(target.transform, () => calls++);
         Assert.Equal(4, calls);
     }
+
+    [Fact]
+    public void APageHidesWithoutARootAnimatorAndATargetsAnimatorsCallBackOnce() {
+        StartGame();
+        UIManager.Instance.ShowPage<Probe>();
+        UIManager.Instance.GetPage<Probe>().transform.Find("Button_Close").gameObject.AddComponent<UIPageAnimator>();
+        UIManager.Instance.ClosePage<Probe>();
+        Run(1);
+        Assert.Null(Get("Panel_Setting(Clone)"));
+
+        UIManager.Instance.ShowPage<Probe>();
+        Probe page = UIManager.Instance.GetPage<Probe>();
+        GameObject target = page.transform.Find("Button_Close").gameObject;
+        target.AddComponent<UITriggerAnimator>();
+        target.AddComponent<UITriggerAnimator>();
+        page.gameobject.AddComponent<UITriggerAnimator>();
+        int calls = 0;
+        page.Set(target, false, () => calls++);
+        Run(1);
+        Assert.Equal(1, calls);
+        Assert.False(target.activeSelf);
+        Assert.Equal(1, page.transform.localScale.x);
+        page.Set(target, true, () => calls++);
+        Assert.Equal(1, page.transform.localScale.x);
+        Run(1);
+        Assert.Equal(2, calls);
+        Assert.Equal(1, target.transform.localScale.x);
+    }
 }

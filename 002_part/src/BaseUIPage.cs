@@ -174,9 +174,9 @@ public class BaseUIPage : BaseObject {
 			return;
 		}
 		foreach (var item in ans) {
-			// Only the animator on the root object gets the completion callback, so Hide's cleanup
-			// runs once.
-			if(item.gameObject == this.gameobject){
+			// Only the first animator (the root's, where it has one) gets the completion callback, so
+			// Hide's cleanup runs once.
+			if(item == ans[0]){
 				item.RunAnimation(UIEDAnimatorData.AniType.Disable,_action);
 			}else{
 				item.RunAnimation(UIEDAnimatorData.AniType.Disable,null);
@@ -227,18 +227,18 @@ public class BaseUIPage : BaseObject {
 
 		if(_active){
 			_target.SetActive(_active);
-			UITriggerAnimator[] ans = this.transform.GetComponentsInChildren<UITriggerAnimator>();
+			UITriggerAnimator[] ans = _target.transform.GetComponentsInChildren<UITriggerAnimator>();
 			if(ans==null || ans.Length==0){
 				ImplementAction(_action);
 				return;
 			}
 			foreach (var item in ans) {
-				// Every trigger animator under the page gets the callback, so it can fire more
-				// than once.
-				item.RunAnimation(UIEDAnimatorData.AniType.Enable,_action);	
+				// Only the target's trigger animators run, and only the first gets the callback, so
+				// it fires once.
+				item.RunAnimation(UIEDAnimatorData.AniType.Enable,item == ans[0] ? _action : null);	
 			}
 		}else{
-			UITriggerAnimator[] ans = this.transform.GetComponentsInChildren<UITriggerAnimator>();
+			UITriggerAnimator[] ans = _target.transform.GetComponentsInChildren<UITriggerAnimator>();
 			if(ans==null || ans.Length==0){
 				ImplementAction(_action);
 				// Without animators the callback runs before the target is hidden.
@@ -246,8 +246,9 @@ public class BaseUIPage : BaseObject {
 				return;
 			}
 			foreach (var item in ans) {
+				// As without animators: the callback runs, then the target is hidden.
 				item.RunAnimation(UIEDAnimatorData.AniType.Disable,
-				_action);	
+				item == ans[0] ? _action + (() => _target.SetActive(_active)) : null);	
 			}
 		}
 	}
