@@ -66,7 +66,7 @@ public class BaseUIPage : BaseObject {
 			// fails before this log.
 			if (gameobject == null) {
 				Debug.LogError("[UI] Cant sync load your ui prefab.");
-				return; ;
+				return;
 			}
 
 			AnchorUIGameObject(gameobject);
@@ -111,7 +111,7 @@ public class BaseUIPage : BaseObject {
 		// Saves the prefab's layout before reparenting, since SetParent keeps world position and
 		// would shift it.
 		if(rectTransform!=null){
-			pos = (Vector3)ui.GetComponent<RectTransform>().anchoredPosition;
+			pos = ui.GetComponent<RectTransform>().anchoredPosition;
 			sizeDelta = ui.GetComponent<RectTransform>().sizeDelta;
 			scale = ui.GetComponent<RectTransform>().localScale;
 		}else{
@@ -125,7 +125,7 @@ public class BaseUIPage : BaseObject {
 		ui.transform.SetParent(UIManager.Instance.normalRoot);
 
 		if(ui.GetComponent<RectTransform>()!=null){
-			ui.GetComponent<RectTransform>().anchoredPosition = (Vector2)pos;
+			ui.GetComponent<RectTransform>().anchoredPosition = pos;
 			ui.GetComponent<RectTransform>().sizeDelta = sizeDelta;
 			ui.GetComponent<RectTransform>().localScale = scale;
 		}else{
