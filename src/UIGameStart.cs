@@ -34,9 +34,6 @@ public class UIGameStart : BaseUIPage
 											 "I am the high ranking on the leaderboard of this,Let's play together!"};
 	protected override void Awake()
 	{
-		// tempTime is computed but not read.
-		var tempTime = GameDataManager.Instance.nextFreeDate - System.DateTime.Now;
-
 		Level = transform.Find("Anchor_TopLeft/Level/Text_Level").GetComponent<Text>();
 		//金币游戏初始化
 		Text_Gold_Num = transform.Find("Anchor_TopRight/GoldCoin/Text_GoldCoin").GetComponent<Text>();
@@ -56,7 +53,7 @@ public class UIGameStart : BaseUIPage
 			TestExtend.PlayAudio(playBtn);
 			UIManager.Instance.GetPage<Panel_Background>().SwitchAnim();
 			// Side buttons stop taking clicks once play starts; EnableTrue restores them.
-			EnableFalse(); ;
+			EnableFalse();
 		});
 
 		notAdsBtn = transform.Find("Anchor_Left/Button_NoAds").GetComponent<Button>();
