@@ -61,7 +61,6 @@ public class UIGameSkin : BaseUIPage {
         foreach (var item in GameStaticDataManager.shopDataDic.Values) {
             GameObject a = Instantiate(shopPre, shopContent);
             a.SetActive(true);
-            int GoldNum = GameStaticDataManager.GetShopDataBaseIndex(item.Index).MoneyNum;
             float price = GameStaticDataManager.GetShopDataBaseIndex(item.Index).Price;
             Image sprite = a.transform.Find("Image_Glod").GetComponent<Image>();
             sprite.sprite = DynamicUISpriteManager.Instance.BaseNameAndTypeGetSprite("SkinGold", item.Resources);
@@ -69,7 +68,7 @@ public class UIGameSkin : BaseUIPage {
             Text Money = a.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
             Image Img = a.transform.Find("Static_ImageGold").GetComponent<Image>();
             Text GoldNumText = a.transform.Find("Text_GoldNum").GetComponent<Text>();
-            Text ShoptimeText = a.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+            Text ShoptimeText = a.transform.Find("Text_Time").GetComponent<Text>();
             // A price of exactly 0 marks the free card; UpdateTime later drives its countdown and
             // buy button through freeGold, so exactly one such entry is expected.
             if (price == 0) {
@@ -82,7 +81,7 @@ public class UIGameSkin : BaseUIPage {
                 Buy.onClick.AddListener(delegate () {
                     TheSpeceBallData.Gode1 = Buy.gameObject;
                     if (GameLogic.isDebug) {
-                        Gold(TheSpeceBallData.Gode1.gameObject, 5);
+                        Gold(TheSpeceBallData.Gode1, 5);
                         // Debug path only: the next free claim opens 30 minutes (1800 s) from now.
                         GameDataManager.Instance.nextFreeDate = DateTime.Now.AddSeconds(30 * 60);
                     }
@@ -92,7 +91,7 @@ public class UIGameSkin : BaseUIPage {
                 });
             }
             else {
-                Money.text = (GameStaticDataManager.GetShopDataBaseIndex(item.Index).ButtonText).ToString();
+                Money.text = GameStaticDataManager.GetShopDataBaseIndex(item.Index).ButtonText;
                 ShoptimeText.transform.SetActive(false);
                 Buy.transform.SetActive(true);
                 GoldNumText.text = GameStaticDataManager.GetShopDataBaseIndex(item.Index).MoneyNum.ToString() + " GEMS";
@@ -181,10 +180,10 @@ public class UIGameSkin : BaseUIPage {
             GameObject GAObj = GameObjectPool.Get("Prefabs/Gold", obj);
             GAObj.transform.localScale = Vector3.one;
             GAObj.transform.localPosition = Vector3.zero;
-            GAObj.transform.SetParent(GoldParent.transform);
+            GAObj.transform.SetParent(GoldParent);
             var tween = GAObj.transform.DOLocalMove(Vector3.zero, 0.2f, false);
             tween.onComplete = delegate () {
-                Destroy(GAObj.gameObject);
+                Destroy(GAObj);
             };
         }, delegate () {
             Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerGoldNum", GameDataManager.PlayerGoldNum);
@@ -197,13 +196,13 @@ public class UIGameSkin : BaseUIPage {
     private void UpdateTime() {
         // Runs every frame; negative or zero span means the free gems can be claimed again.
         TimeSpan span = GameDataManager.Instance.nextFreeDate - System.DateTime.Now;
-        Text text = freeGold.transform.Find("Text_Time").GetComponent<Text>().GetComponent<Text>();
+        Text text = freeGold.transform.Find("Text_Time").GetComponent<Text>();
         Button buyBtn = freeGold.transform.Find("Button_Buy").GetComponent<Button>();
         Text buyText = freeGold.transform.Find("Button_Buy/Text_Money").GetComponent<Text>();
         if (span.TotalSeconds <= 0) {
             text.text = string.Empty;
             buyBtn.transform.SetActive(true);
-            buyText.text = (GameStaticDataManager.GetShopDataBaseIndex(1).ButtonText).ToString();
+            buyText.text = GameStaticDataManager.GetShopDataBaseIndex(1).ButtonText;
         }
         else {
             // Shows minutes:seconds, e.g. 125 s left gives "2:05".
@@ -237,15 +236,11 @@ public class UIGameSkin : BaseUIPage {
             UseBtn.SetActive(true);
             Money.SetActive(false);
 
-            GameObject inuse = Inused.gameObject;
-
             if (GameDataManager.SkinIndex == _skinIndex) {
                 Inused.SetActive(true);
-                inuse.SetActive(true);
                 UseBtn.SetActive(false);
             }
             else {
-                inuse.SetActive(false);
                 Inused.SetActive(false);
             }
         }
