@@ -293,7 +293,7 @@ public class UIGameSkin : BaseUIPage {
         if (GameDataManager.PlayerGoldNum >= MoneyNum) {
             SkinIsLock skinIsLock = target.GetComponent<SkinIsLock>();
             skinIsLock.isLock = 1;
-            Image inUse = target.Find("Image_Lock").GetComponent<Image>();
+            Image lockImage = target.Find("Image_Lock").GetComponent<Image>();
             // The list is rebuilt from skinDic key order and saved, so that order must match what
             // Awake reads back as index-1.
             GameDataManager.SkinIndexs.Clear();
@@ -308,9 +308,9 @@ public class UIGameSkin : BaseUIPage {
             GameObject Use = target.Find("Button_Use").gameObject;
             // Lock icon grows, fades to transparent over 1 s, then is hidden.
             Sequence sequence = DOTween.Sequence();
-            sequence.Append(inUse.transform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), Twenty48Data.IntervalTime))
-                .Append(inUse.DOColor(new Color(0f, 0f, 0f, 0f), 1))
-                .AppendCallback(delegate () { LockOn(inUse, Money, Use); });
+            sequence.Append(lockImage.transform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), Twenty48Data.IntervalTime))
+                .Append(lockImage.DOColor(new Color(0f, 0f, 0f, 0f), 1))
+                .AppendCallback(delegate () { LockOn(lockImage, Money, Use); });
             Use.SetActive(true);
             Money.SetActive(false);
             // Gold is deducted after the unlock is already saved.
