@@ -59,7 +59,7 @@ public class PlatformUtil
         _jobj.Call("onRestoreIAP", _id);
     }
 
-    public void OnBuyGoogs(string _id, double _price, int _product)
+    public void OnBuyGoods(string _id, double _price, int _product)
     {
         _jobj.Call("onBuyGoods", _id, _price, _product);
     }

@@ -106,7 +106,7 @@ public class UIGameSkin : BaseUIPage {
                         Singleton<GameSdkManager>.Instance.SDKCallBack(string.Format("{0} {1}", TheSpeceBallData.BuyGoods, "gold" + item.Index));
                     }
                     else
-                        PlatformUtil.Instance().OnBuyGoogs("gold" + item.Index.ToString(), price, 1);
+                        PlatformUtil.Instance().OnBuyGoods("gold" + item.Index.ToString(), price, 1);
                 });
             }
             // Add throws if two shop entries share an Index.

@@ -66,7 +66,7 @@ public class UIGameStart : BaseUIPage
 			}
 			// Debug builds skip the purchase entirely, so the ad-removal flow cannot be tried
 			// there.
-			PlatformUtil.Instance().OnBuyGoogs("bvm_removeads", System.Double.Parse("3.99"), 0);
+			PlatformUtil.Instance().OnBuyGoods("bvm_removeads", System.Double.Parse("3.99"), 0);
 		});
 
 		//排行榜
